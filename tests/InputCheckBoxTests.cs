@@ -41,10 +41,10 @@ namespace Tests
             get { return (CurrencyManager)Form.BindingContext[Table]; }
         }
 
-        public void Mouse(string name, Point point)
+        public void Mouse(string name, Point point, MouseButtons buttons = MouseButtons.Left)
         {
             typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(Panel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+                .Invoke(Panel, new object[] { new MouseEventArgs(buttons, 1, point.X, point.Y, 0) });
         }
 
         public void Click(InputComponent item)
