@@ -234,13 +234,10 @@ namespace C1.Win.C1InputPanel
         internal void RaiseBoundValueChanged(EventArgs e)
         {
             // A value that was not just read from the current row is written into it.
-            if (!_readingValue && _bindingManager != null && _bindingManager.Position >= 0)
+            PropertyDescriptor property = _readingValue ? null : BoundProperty;
+            if (property != null)
             {
-                PropertyDescriptor property = _bindingManager.GetItemProperties().Find(DataField, true);
-                if (property != null)
-                {
-                    property.SetValue(_bindingManager.Current, BoundValue);
-                }
+                property.SetValue(_bindingManager.Current, BoundValue);
             }
             OnBoundValueChanged(e);
         }
@@ -354,23 +351,35 @@ namespace C1.Win.C1InputPanel
 
         private void ReadBoundValue()
         {
-            if (_bindingManager != null && _bindingManager.Position >= 0)
+            PropertyDescriptor property = BoundProperty;
+            if (property != null)
             {
-                PropertyDescriptor property = _bindingManager.GetItemProperties().Find(DataField, true);
-                if (property != null)
+                _readingValue = true;
+                try
                 {
-                    _readingValue = true;
-                    try
-                    {
-                        BoundValue = property.GetValue(_bindingManager.Current);
-                    }
-                    finally
-                    {
-                        _readingValue = false;
-                    }
+                    BoundValue = property.GetValue(_bindingManager.Current);
+                }
+                finally
+                {
+                    _readingValue = false;
                 }
             }
             Invalidate();
+        }
+
+        /// <summary>
+        /// The DataField's property of the current row; null while there is no current row or no such field.
+        /// </summary>
+        private PropertyDescriptor BoundProperty
+        {
+            get
+            {
+                if (_bindingManager == null || _bindingManager.Position < 0)
+                {
+                    return null;
+                }
+                return _bindingManager.GetItemProperties().Find(DataField, true);
+            }
         }
 
         #endregion

@@ -121,27 +121,20 @@ namespace C1.Win.C1InputPanel
             Invalidate();
         }
 
-        private Size GlyphSize
-        {
-            get
-            {
-                using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
-                {
-                    return CheckBoxRenderer.GetGlyphSize(g, CheckBoxState.UncheckedNormal);
-                }
-            }
-        }
-
         internal override Size GetPreferredSize()
         {
-            Size glyph = GlyphSize;
+            Size glyph;
+            using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
+            {
+                glyph = CheckBoxRenderer.GetGlyphSize(g, CheckBoxState.UncheckedNormal);
+            }
             Size text = TextRenderer.MeasureText(Text, Font);
             return new Size(glyph.Width + TextGap + text.Width, Math.Max(glyph.Height, text.Height));
         }
 
         internal override void Paint(Graphics g)
         {
-            Size glyph = GlyphSize;
+            Size glyph = CheckBoxRenderer.GetGlyphSize(g, CheckBoxState.UncheckedNormal);
             Rectangle bounds = Bounds;
             int glyphX = _checkAlign == HorizontalAlignment.Right ? bounds.Right - glyph.Width : bounds.X;
             CheckBoxRenderer.DrawCheckBox(g, new Point(glyphX, bounds.Y + (bounds.Height - glyph.Height) / 2), GetGlyphState());

@@ -397,9 +397,14 @@ namespace C1.Win.C1InputPanel
 			}
 		}
 
+		private Size ButtonSize
+		{
+			get { return ImageBoxSize + new Size(2 * ButtonMargin, 2 * ButtonMargin); }
+		}
+
 		internal override Size GetPreferredSize()
 		{
-			Size button = ImageBoxSize + new Size(2 * ButtonMargin, 2 * ButtonMargin);
+			Size button = ButtonSize;
 			Size size = new Size(0, button.Height);
 			foreach (int part in Parts)
 			{
@@ -417,7 +422,7 @@ namespace C1.Win.C1InputPanel
 		internal override void Arrange(Rectangle bounds)
 		{
 			base.Arrange(bounds);
-			Size button = ImageBoxSize + new Size(2 * ButtonMargin, 2 * ButtonMargin);
+			Size button = ButtonSize;
 			int x = bounds.X;
 			_textBox.Visible = IsPositionVisible;
 			foreach (int part in Parts)
