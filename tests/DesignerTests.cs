@@ -19,6 +19,7 @@ namespace Tests
 		{
 			public bool HasEditorService = true;
 			public DialogResult Answer = DialogResult.OK;
+			public Form Shown;
 			public object Instance { get; set; }
 			public IContainer Container { get { return null; } }
 			public PropertyDescriptor PropertyDescriptor { get { return null; } }
@@ -30,6 +31,7 @@ namespace Tests
 
 			public DialogResult ShowDialog( Form form )
 			{
+				Shown = form;
 				DataGridView grid = form.Controls.OfType<DataGridView>().Single();
 				grid.Rows[0].Cells[1].Value = "BLAUS";
 				grid.Rows.RemoveAt( 1 );
@@ -50,11 +52,13 @@ namespace Tests
 			using ( MainForm main = new MainForm() )
 			{
 				SubreportParameterValues values = main.FlexDesigner.Field.ParameterValues;
-				object result = new SubreportParameterValuesEditor().EditValue( new Context { Instance = main.FlexDesigner.Field }, new Context(), values );
+				Context provider = new Context();
+				object result = new SubreportParameterValuesEditor().EditValue( new Context { Instance = main.FlexDesigner.Field }, provider, values );
 
 				Assert.Same( values, result );
 				Assert.Equal( "CustomerID=BLAUS;Country=Mexico", Describe( values ) );
 				Assert.Equal( 1, main.FlexDesigner.UndoCount );
+				Assert.True( provider.Shown.IsDisposed );
 			}
 		}
 

@@ -61,6 +61,7 @@ namespace FlexReportDesignerApp.TypeEditors
 			{
 				MainForm.TheMainForm.FlexDesigner.Undo_DiscardSavedState( savedUndoState, true );
 			}
+			form.Dispose();
 
 			// The same instance is returned because the changes are applied to it in place.
 			return parameterValues;
