@@ -33,31 +33,31 @@ namespace C1.Win.C1InputPanel
 
 		internal override void InitializeNewItem(InputComponentCollection collection)
 		{
-			// The resource is one strip of 11 images. Each call takes the image at the given
-			// index, 0 to 10, in the same order as the buttons assigned below. The count 11 must
-			// stay in step with the strip.
+			// The resource is one strip of 11 images, one for each button. Each call takes the image
+			// at the given index, 0 to 10, in the same order as the buttons assigned below. The
+			// strip must stay in step with ButtonCount.
 			Image image = InputUtil.GetImageFromResource("NavigatorImages.png");
-			MoveFirstImage = InputUtil.ExtractImageH(image, 0, 11);
+			MoveFirstImage = InputUtil.ExtractImageH(image, 0, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.MoveFirst, Strings.Misc.MoveFirst);
-			MovePreviousImage = InputUtil.ExtractImageH(image, 1, 11);
+			MovePreviousImage = InputUtil.ExtractImageH(image, 1, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.MovePrevious, Strings.Misc.MovePrevious);
-			MoveNextImage = InputUtil.ExtractImageH(image, 2, 11);
+			MoveNextImage = InputUtil.ExtractImageH(image, 2, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.MoveNext, Strings.Misc.MoveNext);
-			MoveLastImage = InputUtil.ExtractImageH(image, 3, 11);
+			MoveLastImage = InputUtil.ExtractImageH(image, 3, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.MoveLast, Strings.Misc.MoveLast);
-			AddNewImage = InputUtil.ExtractImageH(image, 4, 11);
+			AddNewImage = InputUtil.ExtractImageH(image, 4, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.AddNew, Strings.Misc.AddNew);
-			DeleteImage = InputUtil.ExtractImageH(image, 5, 11);
+			DeleteImage = InputUtil.ExtractImageH(image, 5, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.Delete, Strings.Misc.Delete);
-			EditImage = InputUtil.ExtractImageH(image, 6, 11);
+			EditImage = InputUtil.ExtractImageH(image, 6, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.Edit, Strings.Misc.Edit);
-			ApplyImage = InputUtil.ExtractImageH(image, 7, 11);
+			ApplyImage = InputUtil.ExtractImageH(image, 7, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.Apply, Strings.Misc.ApplyChanges);
-			CancelImage = InputUtil.ExtractImageH(image, 8, 11);
+			CancelImage = InputUtil.ExtractImageH(image, 8, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.Cancel, Strings.Misc.CancelChanges);
-			SaveImage = InputUtil.ExtractImageH(image, 9, 11);
+			SaveImage = InputUtil.ExtractImageH(image, 9, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.Save, Strings.Misc.SaveData);
-			ReloadImage = InputUtil.ExtractImageH(image, 10, 11);
+			ReloadImage = InputUtil.ExtractImageH(image, 10, XInputDataNavigator.ButtonCount);
 			XInputDataNavigator.SetButtonToolTip(InputNavigatorButton.Reload, Strings.Misc.ReloadData);
 			// 500 and 150 match the DefaultValue attributes, so a new item does not save these
 			// values.

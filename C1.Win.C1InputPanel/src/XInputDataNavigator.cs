@@ -15,7 +15,7 @@ namespace C1.Win.C1InputPanel
 	/// </summary>
 	internal class XInputDataNavigator : XInputElement
 	{
-		private const int ButtonCount = 11;
+		internal const int ButtonCount = 11;
 		private const int ButtonMargin = 4;
 		private const int Gap = 3;
 
